@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class Initializer : MonoBehaviour {
+	
+	public void Awake () {
+		
+	}
+}
