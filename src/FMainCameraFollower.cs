@@ -46,7 +46,7 @@ public class FMainCameraFollower : MonoBehaviour
 
 	private void doZoomMode()
 	{
-		if(((LightChanger)(player.GetComponent("LightChanger"))).isLightsOn())
+		if(((FLightChanger)(player.GetComponent("FLightChanger"))).isLightsOn())
 		{
 			this.transform.position = new Vector3(Mathf.Lerp(this.transform.position.x, this.player.transform.position.x+this.lightOffset, Time.deltaTime*this.lerpSmooth), 
 			                                      2.5f, this.zPosition);
@@ -63,7 +63,7 @@ public class FMainCameraFollower : MonoBehaviour
 
 	private void doCenterDarkMode()
 	{
-		if(((LightChanger)(player.GetComponent("LightChanger"))).isLightsOn())
+		if(((FLightChanger)(player.GetComponent("FLightChanger"))).isLightsOn())
 		{
 			this.transform.position = new Vector3(Mathf.Lerp(this.transform.position.x, this.player.transform.position.x+this.lightOffset, Time.deltaTime*this.lerpSmooth), 
 			                                      2.5f, this.zPosition);

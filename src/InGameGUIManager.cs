@@ -196,7 +196,7 @@ public class InGameGUIManager : MonoBehaviour , Pausable {
 		}
 	}
 
-	private void drawMenu(int windowID)
+	protected virtual void drawMenu(int windowID)
 	{
 		// whenever we have to make a more complex GUI display we must use a vertical/horizontal layout.
 		GUILayout.BeginVertical ();
@@ -297,7 +297,7 @@ public class InGameGUIManager : MonoBehaviour , Pausable {
 	/// <summary>
 	/// The main camera's music is stopped before the start menu loads.
 	/// </summary>
-	private void returnToMainMenu()
+	protected void returnToMainMenu()
 	{
 		mainCamera.GetComponent<AudioSource>().Stop();
 		Application.LoadLevel("StartMenu");

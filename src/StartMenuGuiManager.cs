@@ -731,12 +731,12 @@ public class StartMenuGuiManager : MonoBehaviour
 		// the other.
 		achievementScrollPosition = GUILayout.BeginScrollView(achievementScrollPosition);
 
-		if (RankingObserverObject.State == RankingObserverStates.downloading)
+		if (RankingObserverObject.State == RankingObserver.REQUEST)
 			GUILayout.Label("LOADING");
-		else if(RankingObserverObject.State == RankingObserverStates.error)
+		else if(RankingObserverObject.State == RankingObserver.ERROR)
 			GUILayout.Label("ERROR RETRIEVING DATA\nPlease try again later.");
 
-		else if(RankingObserverObject.State == RankingObserverStates.downloaded)
+		else if(RankingObserverObject.State == RankingObserver.DONE)
 		{
 			
 			// Ranking positions may jump, for example the top entries followed by the entries

@@ -1,0 +1,8 @@
+/// <summary>
+/// What InGameStatus pauses and resumes.
+/// </summary>
+public interface Pausable
+{
+	void pause();
+	void resume();
+}
