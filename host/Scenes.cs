@@ -68,7 +68,7 @@ static class Scenes
 		box("Ground", 0, -10, 10, 1, root);
 		if (gapTop > gapBottom)
 		{
-			box("LowerTube", 0, (gapBottom - 10.5f) / 2, 1, gapBottom - 0.5f, root);
+			box("LowerTube", 0, (gapBottom - 19.5f) / 2, 1, gapBottom - 0.5f, root);
 			box("UpperTube", 0, (gapTop + 20.5f) / 2 - 10, 1, 20.5f - gapTop, root);
 		}
 		return EngineHost.Prefab(root);
@@ -187,7 +187,7 @@ static class Scenes
 		gui.inGameStatusGameObject = status;
 
 		GameObject start = section("StartSection", 0, 0, true);
-		List<GameObject> tubes = new List<GameObject> { section("TubeSection", 7.5f, 12.5f), section("HighTubeSection", 8.5f, 13.5f) };
+		List<GameObject> tubes = new List<GameObject> { section("TubeSection", 7.5f, 12.5f), section("HighTubeSection", 8, 13) };
 		GameObject powerUp = EngineHost.Prefab(box("PowerUp", 0, 10, 1, 1, null));
 
 		if (!adventure)
@@ -250,7 +250,7 @@ static class Scenes
 		a.sideCamera = sideCamera;
 
 		F1PlayerVerticalMovement b = player.AddComponent<F1PlayerVerticalMovement>();
-		b.jumpVelocity = 5;
+		b.jumpVelocity = 4.9f;
 		b.maxVerticalVelocity = 6;
 		b.gravity = -9.8f;
 		b.maxAltitude = 19;
@@ -268,7 +268,7 @@ static class Scenes
 		player.AddComponent<Collider>();
 		player.AddComponent<Renderer>();
 		GameObject playerLight = obj("PlayerLight", 0, 0, -1, player, false);
-		playerLight.AddComponent<Light>();
+		playerLight.AddComponent<Light>().color = new Color(1, 0, 0);
 		GameObject sceneryLights = obj("SceneryLights", 0, 15, -5);
 		sceneryLights.AddComponent<Light>();
 		GameObject crash = obj("CrashSound");

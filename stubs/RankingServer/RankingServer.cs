@@ -49,9 +49,18 @@ public class RankingServer
 			TcpClient client;
 			try { client = listener.AcceptTcpClient(); }
 			catch (Exception) { return; }
+			new Thread(() => answer(client)) { IsBackground = true }.Start();
+		}
+	}
+
+	void answer(TcpClient client)
+	{
+		try
+		{
 			using (client)
 			using (NetworkStream stream = client.GetStream())
 			{
+				client.ReceiveTimeout = 5000;
 				var reader = new StreamReader(stream, Encoding.ASCII);
 				string[] request = (reader.ReadLine() ?? "").Split(' ');
 				while (!string.IsNullOrEmpty(reader.ReadLine())) { }
@@ -62,6 +71,7 @@ public class RankingServer
 				stream.Write(bytes, 0, bytes.Length);
 			}
 		}
+		catch (IOException) { }
 	}
 
 	/// <summary>The JSON answer to a request target, absolute or not.</summary>
