@@ -130,7 +130,8 @@ public class ArcadeTests : Game
 		Assert.True(tubes >= 1);
 		Assert.Equal(tubes, PlayerPrefs.GetInt("Tubes"));
 		Assert.Contains("label: Best Score: " + tubes, Screen);
-		WaitFor(() => server.Answer("/game/ranking/global/1?token=" + GameStatus.deviceUniqueIdentifier).Contains("\"points\":" + tubes));
+		WaitFor(() => { lock (EngineHost.log) return EngineHost.log.Exists(l => l.Contains("/game/score/1?") && l.Contains("&points=" + tubes + "&")); });
+		WaitFor(() => Logged("Devuelto por el servidor {\"status\":0}"));
 		Click("Back to main menu");
 		Click("Achievements");
 		Assert.Equal("label: First tube", Screen[Screen.IndexOf("box: star") + 1]);

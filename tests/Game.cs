@@ -30,7 +30,6 @@ public abstract class Game : IDisposable
 
 	public void Dispose()
 	{
-		server.Stop();
 		Assert.Empty(EngineHost.errors);
 	}
 

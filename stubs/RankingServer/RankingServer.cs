@@ -71,7 +71,7 @@ public class RankingServer
 				stream.Write(bytes, 0, bytes.Length);
 			}
 		}
-		catch (IOException) { }
+		catch (Exception) { }
 	}
 
 	/// <summary>The JSON answer to a request target, absolute or not.</summary>
