@@ -33,8 +33,6 @@ public class RankingServer
 
 	public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
 
-	public void Stop() { listener.Stop(); }
-
 	public static void Main(string[] args)
 	{
 		var server = new RankingServer(int.Parse(args[0]));
