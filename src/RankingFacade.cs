@@ -43,6 +43,7 @@ public class RankingFacade {
 	
 	private RankingObserver Obs;
 	private Thread RankingRequestThread;
+	private static Thread nameThread;
 
 	#endregion
 	
@@ -55,8 +56,8 @@ public class RankingFacade {
 	#region Methods
 	public static void setUserName(string name)	{
 		RankingFacade.name = name;
-		Thread t = new Thread(new ThreadStart(setUserNameSync));
-		t.Start();
+		nameThread = new Thread(new ThreadStart(setUserNameSync));
+		nameThread.Start();
 	}
 	
 	/// <summary>
@@ -207,6 +208,8 @@ public class RankingFacade {
 	/// </summary>
 	private void getRanking (string urlString) {
 		try	{
+			// A ranking asked for after a new nick waits until the nick is sent, so the list shows it.
+			while(nameThread != null && nameThread.IsAlive) Thread.Sleep(100);
 			var json = jsonRequest(urlString);
 			Obs.ranking = parseRanking(json);
 			Obs.State = RankingObserver.DONE;
