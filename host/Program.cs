@@ -19,6 +19,8 @@ public static class Program
 			else scene = args[i];
 		}
 		Start(scene);
+		// The first frame is drawn before the first command, as on a started game's screen.
+		EngineHost.Frame();
 		string line;
 		while (!EngineHost.quit && (line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{
