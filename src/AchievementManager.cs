@@ -63,7 +63,7 @@ public class AchievementManager : MonoBehaviour
 			PlayerPrefs.SetInt("Tubes", tubes);
 			if (GameConfig.useRankingSystem)
 			{
-				RankingFacade.sendScore(tubes, PlayerPrefs.GetString("nick", "Flappy Bird"));
+				RankingFacade.sendScore(tubes, PlayerPrefs.GetString("nick", "Player"));
 			}
 			sendGPGRecord(tubes);
 		}

@@ -220,6 +220,7 @@ public class FPlayerHorizontalMovement : MonoBehaviour, Pausable
 		this.velocity = this.velocityAtStart;
 		this.GetComponent<FPlayerVerticalMovement>().setStartConfig();
 		this.GetComponent<AchievementManager>().restart();
+		this.GetComponent<FLightChanger>().restoreLightEnergy();
 		this.absorvingObstacle = null;
 		this.pauseFlag = false;
 	}	

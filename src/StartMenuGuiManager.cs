@@ -346,6 +346,11 @@ public class StartMenuGuiManager : MonoBehaviour
 			menu = "About";
 		}
 
+		if (GUILayout.Button("Help"))
+    {
+			menu = "Help";
+		}
+
 		GUILayout.EndHorizontal();
 		
 		if (GUILayout.Button("Achievements"))
@@ -527,10 +532,8 @@ public class StartMenuGuiManager : MonoBehaviour
 		// CheepOn = 0, so turning sounds off clears the cheep setting as well.
 		if (GUILayout.Toggle(cheepOn && (PlayerPrefs.GetInt("SoundsOn", 1) != 0), "\tCheep while flying")) {
 			PlayerPrefs.SetInt("CheepOn", 1);
-			GetComponent<StarMenuMusicManager>().setMute(false);
 		} else {
 			PlayerPrefs.SetInt("CheepOn", 0);
-			GetComponent<StarMenuMusicManager>().setMute(true);
 		}
 		
 		GUI.skin = BackButtonSkin;
@@ -857,13 +860,13 @@ public class StartMenuGuiManager : MonoBehaviour
 	
 	/// <summary>
 	/// Tells the ranking backend about the local Tubes score and nick only when it reports itself
-	/// as not synchronized. The default nick here differs from the "Player" default read in Start.
+	/// as not synchronized.
 	/// </summary>
 	private void syncGameWithServer()
   {
 		// If we don't have enogth data we have to resync with the server
 		if (!RankingFacade.isSynchronized())
-			RankingFacade.sync(PlayerPrefs.GetInt("Tubes", 0), PlayerPrefs.GetString("nick", "Flappy Bird"));
+			RankingFacade.sync(PlayerPrefs.GetInt("Tubes", 0), PlayerPrefs.GetString("nick", "Player"));
 	}
 	
 	private void drawLabels()

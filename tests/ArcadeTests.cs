@@ -86,8 +86,9 @@ public class ArcadeTests : Game
 	public void ACrashStopsTheRunAndTheGameOverMenuRestartsOrLeaves()
 	{
 		Load("Photon");
-		Key(KeyCode.Space);
-		Frames(150);
+		Key(KeyCode.Space, 150);
+		FLightChanger light = Get<FLightChanger>("Player");
+		Assert.True(light.lightEnergy < 600);
 		Assert.Equal(0, Get<FPlayerHorizontalMovement>("Player").velocity);
 		Assert.True(Get<AudioSource>("CrashSound").isPlaying);
 		Assert.False(Chirping());
@@ -98,6 +99,7 @@ public class ArcadeTests : Game
 		Assert.Equal(5, Get<FPlayerHorizontalMovement>("Player").velocity, 1);
 		Assert.False(Find("Blood").activeSelf);
 		Assert.InRange(Find("Player").transform.position.y, 9.9f, 10.1f);
+		Assert.Equal(1000, light.lightEnergy);
 		Frames(150);
 		Key(KeyCode.Escape);
 		Assert.Equal("StartMenu", Application.loadedLevelName);

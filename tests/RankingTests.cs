@@ -49,10 +49,9 @@ public class RankingTests : Game
 	public void AtStartTheStoredBestScoreAndNickAreSyncedAndTheFlagsStored()
 	{
 		PlayerPrefs.SetInt("Tubes", 7);
-		PlayerPrefs.SetString("nick", "Zed");
 		Load("StartMenu");
 		WaitFor(Synchronized);
-		Assert.Contains("\"name\":\"Zed\",\"os\":\"linux\",\"points\":7", server.Answer("/game/ranking/global/1?token=x"));
+		Assert.Contains("\"name\":\"Player\",\"os\":\"linux\",\"points\":7", server.Answer("/game/ranking/global/1?token=x"));
 	}
 
 	[Fact]

@@ -35,7 +35,7 @@ public class StartMenuTests : Game
 	{
 		Load("StartMenu");
 		StartMenuGuiManager menu = Get<StartMenuGuiManager>("Main Camera");
-		menu.menu = "Help";
+		EngineHost.click = "Help";
 		EngineHost.Touch(10, 10, 2);
 		Assert.Equal("Help", menu.menu);
 		Assert.True(Find("Help").activeSelf);
@@ -100,6 +100,8 @@ public class StartMenuTests : Game
 		Assert.Equal(0, PlayerPrefs.GetInt("CheepOn", 1));
 		Assert.True(music.mute);
 		Click("Play music and sounds");
+		Assert.Equal(0, PlayerPrefs.GetInt("CheepOn", 1));
+		Assert.False(music.mute);
 		Click("Cheep while flying");
 		Assert.Equal(1, PlayerPrefs.GetInt("SoundsOn", 0));
 		Assert.Equal(1, PlayerPrefs.GetInt("CheepOn", 0));
