@@ -5,6 +5,7 @@ using System.Collections;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using UnityEngine;
 
@@ -26,10 +27,15 @@ public static class Program
 		{
 			if (line.Trim().Length > 0) Command(line.Trim());
 		}
-		// The ranking requests run on threads of their own; they end with the game.
-		Environment.Exit(0);
+		// The ranking requests run on threads of their own; they end with the game. The process ends
+		// at once: Mono's Environment.Exit first suspends every other thread, and deadlocks with one
+		// that is entering RankingFacade's contended lock.
+		_exit(0);
 		return 0;
 	}
+
+	[DllImport("libc")]
+	static extern void _exit(int status);
 
 	public static void Start(string scene)
 	{

@@ -59,13 +59,16 @@ static class Scenes
 		return script;
 	}
 
-	// A section: the ground first, then the tubes with their gap at y 10, where the player flies.
+	// A section: the ground first, then the ceiling on top of the upper tube, so that falling below
+	// or climbing over the course crashes in either orientation, then the tubes with their gap at
+	// y 10, where the player flies.
 	static GameObject section(string name, float gapBottom, float gapTop, bool start = false)
 	{
 		GameObject root = obj(name, 0, 10);
 		if (start) root.AddComponent<StartLevelEndPosition>();
 		else root.AddComponent<LevelEndPosition>();
 		box("Ground", 0, -10, 10, 1, root);
+		box("Ceiling", 0, 11, 10, 1, root);
 		if (gapTop > gapBottom)
 		{
 			box("LowerTube", 0, (gapBottom - 19.5f) / 2, 1, gapBottom - 0.5f, root);
@@ -97,7 +100,7 @@ static class Scenes
 			menu.LevelTextures.Add(new Texture2D { name = "level 1-" + i });
 		}
 		menu.helpTexture = texture("Help", 0.5f, 0.5f, false);
-		GUIText help = text("HelpText", 0.1f, 0.9f, menu.helpTexture.gameObject);
+		GUIText help = text("HelpText", -0.4f, 0.4f, menu.helpTexture.gameObject);
 		help.text = "Tap to fly through the tubes. Hold the left half of the screen to light the way.";
 		help.gameObject.AddComponent<HelpGUIManager>();
 		menu.chivatex = text("chivatex", 0, 0.05f);
@@ -297,16 +300,18 @@ static class Scenes
 		follower.zoomMode = true;
 		obj("Follower", 3, 0).AddComponent<PlayerXFollower>().player = player;
 
-		// Obstacles at the top of every section, and at the bottom of the second kind.
+		// Obstacles at the top of every section, and at the bottom of the second kind, away from the
+		// start x, where the player starts and restarts at its height; the ceiling out of reach.
 		GameObject top = section("TopBlockSection", 0, 0, false), both = section("BlocksSection", 0, 0, false);
 		foreach (GameObject s in new[] { top, both })
 		{
 			s.transform.localPosition = new Vector3(0, 0, 0);
 			s.transform.GetChild(0).localPosition = new Vector3(0, -1.5f, 0);
+			s.transform.GetChild(1).localPosition = new Vector3(0, 12, 0);
 		}
-		box("TopBlock", 0, 9.5f, 1, 3, top);
-		box("TopBlock", 0, 10, 1, 2, both);
-		box("BottomBlock", 0, 0.5f, 1, 3, both);
+		box("TopBlock", 4, 9.5f, 1, 3, top);
+		box("TopBlock", 4, 10, 1, 2, both);
+		box("BottomBlock", 4, 0.5f, 1, 3, both);
 		EngineHost.Prefab(top);
 		EngineHost.Prefab(both);
 

@@ -22,6 +22,26 @@ public class AdventureTests : Game
 	}
 
 	[Fact]
+	public void APlayerWhoStopsFlappingAfterTheInvertingPieceCrashesBelowTheCourse()
+	{
+		Load("1-4");
+		// Slowly through a tube and the inverting piece, then over the nest, turned over: no tube below.
+		Player.numObstacles = 2;
+		Player.numObstaclesIntro = 1;
+		Player.specialObstaclesDescription = new[] { 2 };
+		Player.velocity = 2;
+		Transform player = Find("Player").transform;
+		for (int i = 0; player.position.x < 25.5f; i++)
+		{
+			Assert.True(i < 900, "crashed before the nest");
+			Fly(1);
+		}
+		Frames(300);
+		Assert.False(Player.GetVictory());
+		Assert.Contains("label: Game Over", Screen);
+	}
+
+	[Fact]
 	public void FlapsStopAtTheSpeedCapAndAboveTheCeilingAndThePlayerTilts()
 	{
 		Load("1-1");

@@ -13,7 +13,7 @@ public class LightRunnerTests : Game
 	}
 
 	[Fact]
-	public void TheRunnerRunsOverRandomSectionsTheBackgroundGrowsAndAHitEndsTheRun()
+	public void TheRunnerRunsOverRandomSectionsTheBackgroundGrowsAndAfterAHitTryAgainRunsOn()
 	{
 		Load("Aventura");
 		Steady();
@@ -28,12 +28,12 @@ public class LightRunnerTests : Game
 		Frames(200);
 		Assert.Contains("box: Game Over", Screen);
 		Assert.Contains("button: Start Menu", Screen);
-		for (int i = 0; i < 5; i++) Key(KeyCode.DownArrow);
-		Frames(90);
 		Click("Try again.");
-		Assert.Equal(5, Get<PlayerHorizontalMovement>("Player").velocity);
 		Assert.True(player.position.x < 1);
 		Assert.Equal(4, background.localScale.x, 3);
+		for (int i = 0; i < 5; i++) Key(KeyCode.DownArrow);
+		Frames(120);
+		Assert.Equal(5, Get<PlayerHorizontalMovement>("Player").velocity);
 	}
 
 	[Fact]
