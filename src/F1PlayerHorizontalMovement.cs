@@ -382,7 +382,7 @@ public class F1PlayerHorizontalMovement : MonoBehaviour, Pausable
 	{
 		this.pauseFlag = false;
 		
-		this.rigidbody.useGravity = true;
+		this.rigidbody.useGravity = velocity > 0;
 		this.rigidbody.velocity = this.velocityOnPause;
 	}
 }

@@ -242,8 +242,8 @@ public class FPlayerHorizontalMovement : MonoBehaviour, Pausable
 	{
 		this.pauseFlag = false;
 
-		// Gravity comes back on even if it was off from a hit before pausing.
-		this.rigidbody.useGravity = true;
+		// Gravity stays off for a player stopped by a hit before pausing.
+		this.rigidbody.useGravity = velocity > 0;
 		this.rigidbody.velocity = this.velocityOnPause;
 	}
 }

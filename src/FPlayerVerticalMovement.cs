@@ -120,7 +120,7 @@ public class FPlayerVerticalMovement : MonoBehaviour , Pausable {
 		    }
 		  else
 		    {
-		      this.transform.rotation.SetLookRotation (this.transform.rigidbody.velocity);
+		      this.transform.rotation = Quaternion.LookRotation (this.transform.rigidbody.velocity);
 		    }
 		}
 	    }

@@ -130,7 +130,7 @@ public class RankingFacade {
 			// came back.
 			writeToPlayerPrefOnUpdate = true;
 			
-		} catch (BadJsonException ex) {
+		} catch (Exception ex) {
 			 Debug.Log("Catched exception: " + ex.ToString());
 			isNameSynchronized = 0;
 			writeToPlayerPrefOnUpdate = true;
@@ -163,7 +163,7 @@ public class RankingFacade {
 			}
 			writeToPlayerPrefOnUpdate = true;
 			
-		} catch (BadJsonException ex) {
+		} catch (Exception ex) {
 			 Debug.Log("Catched exception: " + ex.ToString());
 			isScoreSynchronized = 0;
 			writeToPlayerPrefOnUpdate = true;
@@ -223,6 +223,7 @@ public class RankingFacade {
 		if(RankingRequestThread != null)
 		{
 			RankingRequestThread.Abort();
+			RankingRequestThread.Join();
 		}
 		RankingRequestThread = null;
 	}

@@ -166,20 +166,20 @@ public class StartMenuGuiManager : MonoBehaviour
 		Texture2D toggleOffTexture;
 		
 		// Picks the largest toggle texture that still fits under the toggle font size. For a font
-		// size of 72 this gives the 128 set; for 40 it gives the 64 set.
-		if(InGameMenuSkin.toggle.fontSize > 64)
+		// size of 72 this gives the 64 set; for 40 it gives the 32 set.
+		if(InGameMenuSkin.toggle.fontSize >= 128)
 		{
 			toggleOnTexture = toggleOn128x128;
 			toggleOffTexture = toggleOff128x128;
 			toggleSize = 128;
 		}
-		else if (InGameMenuSkin.toggle.fontSize > 32)
+		else if (InGameMenuSkin.toggle.fontSize >= 64)
 		{
 			toggleOnTexture = toggleOn64x64;
 			toggleOffTexture = toggleOff64x64;
 			toggleSize = 64;
 		}
-		else if (InGameMenuSkin.toggle.fontSize > 16)
+		else if (InGameMenuSkin.toggle.fontSize >= 32)
 		{
 			toggleOnTexture = toggleOn32x32;
 			toggleOffTexture = toggleOff32x32;
@@ -759,7 +759,7 @@ public class StartMenuGuiManager : MonoBehaviour
 					// The player's own row uses a separate style copied from the label, so that
 					// meRankingColor tints only this row.
 					GUIStyle myName = new GUIStyle();
-					myName.normal = GUI.skin.GetStyle("Label").normal;
+					myName.normal.background = GUI.skin.GetStyle("Label").normal.background;
 					myName.fontSize = GUI.skin.label.fontSize;
 					myName.margin = GUI.skin.label.margin;
 					myName.normal.textColor = meRankingColor;

@@ -25,6 +25,9 @@ public class ArcadeTests : Game
 		Frames(60);
 		Assert.True(Body.velocity.y < 0);
 		Assert.InRange(Find("Player").transform.localEulerAngles.z, 270, 359);
+		Get<FPlayerVerticalMovement>("Player").lookToWhereIGo = true;
+		Frames(1);
+		Assert.Equal(Quaternion.LookRotation(new Vector3(0, -1, 0)).ToString(), Find("Player").transform.rotation.ToString());
 	}
 
 	[Fact]

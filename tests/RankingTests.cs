@@ -23,6 +23,7 @@ public class RankingTests : Game
 		Assert.Equal("label: Daily", Screen[Screen.IndexOf("label: . . .") - 11]);
 		Assert.Equal("label: 1\t\tP11\t\t21", Screen[Screen.IndexOf("label: Daily") + 1]);
 		Assert.Equal("label " + new Color(1, 0.8f, 0) + ": 12\t\tMe\t\t3", Screen[Screen.IndexOf("label: . . .") + 1]);
+		Assert.NotEqual(new Color(1, 0.8f, 0), Get<StartMenuGuiManager>("Main Camera").RankingScrollSkin.label.normal.textColor);
 		foreach (string period in new[] { "Weekly", "Global" })
 		{
 			Click(period);

@@ -142,8 +142,6 @@ namespace UnityEngine
 			return new Quaternion((f.x + r.z) / t, (f.y + u.z) / t, t / 4, (r.y - u.x) / t);
 		}
 
-		public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-
 		public override string ToString() { return eulerAngles.ToString(); }
 	}
 
