@@ -119,7 +119,7 @@ public class F1PlayerVerticalMovement : MonoBehaviour, Pausable
 		// Only a touch that has just begun counts, so a held finger flaps once.
 		for(int i=0; !touched && (i<Input.touches.Length); i ++)
 		{
-			Touch tempTouch = (Touch)Input.touches.GetValue(i);
+			Touch tempTouch = Input.touches[i];
 			//If begins to touch
 			if(tempTouch.phase == TouchPhase.Began)
 			{

@@ -110,7 +110,7 @@ public class FLightChanger : MonoBehaviour, Pausable
 		bool touched = false;
 		for(int i=0; !touched && (i<Input.touches.Length); i ++)
 		{
-			Touch tempTouch = (Touch)Input.touches.GetValue(i);
+			Touch tempTouch = Input.touches[i];
 			//If the touch is still held
 			if(tempTouch.phase != TouchPhase.Ended && tempTouch.phase != TouchPhase.Canceled)
 			{

@@ -148,7 +148,7 @@ public class FPlayerVerticalMovement : MonoBehaviour , Pausable {
 		for (int i = 0; !result && i < Input.touches.Length; i++)
 		{
 
-			if (((Touch) Input.touches.GetValue (i)).phase == TouchPhase.Began)
+			if (Input.touches[i].phase == TouchPhase.Began)
 			{
 				result = true;
 				
