@@ -120,7 +120,7 @@ public class RankingFacade {
 		try {
 			var json = jsonRequest(GameConfig.baseURL + setNameURLsuffix + GameConfig.idGame + "/" + GameStatus.deviceUniqueIdentifier + "?" + buildQueryString(queryParameters));
 			// Any status of 0 or above counts as success.
-			bool ok = (json["status"].AsInt >= 0 ? true : false);
+			bool ok = json["status"].AsInt >= 0;
 			if ( ok ) {
 				isNameSynchronized = 1;
 			} else {
@@ -155,7 +155,7 @@ public class RankingFacade {
 			// For a score of 1500 this requests baseURL +
 			// "/game/score/1?token=...&points=1500&...".
 			var json = jsonRequest(GameConfig.baseURL + setScoreURLsuffix + GameConfig.idGame + "?" + buildQueryString(queryParameters));
-			bool ok = (json["status"].AsInt >= 0 ? true : false);
+			bool ok = json["status"].AsInt >= 0;
 			if ( ok ) {
 				isScoreSynchronized = 1;
 			} else {
@@ -231,8 +231,7 @@ public class RankingFacade {
 	
 	private static JSONNode jsonRequest(string request)	{
 		string response = retrieveHTTPResponse(request);
-		JSONNode json = new JSONNode();
-		json = JSON.Parse(response);
+		JSONNode json = JSON.Parse(response);
 		
 		// An unparseable response becomes BadJsonException, which the sync methods record as not
 		// synchronized.
