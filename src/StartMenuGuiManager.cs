@@ -374,7 +374,6 @@ public class StartMenuGuiManager : MonoBehaviour
             }
 		}
 		
-		int getTubes = PlayerPrefs.GetInt("Tubes", 0);
 		if(GUILayout.Button("Ranking ("+PlayerPrefs.GetInt("Tubes", 0)+")"))
     {
 			menu = "Ranking";
