@@ -84,7 +84,7 @@ public class PlayerVerticalMovement : MonoBehaviour {
 		HSBColor result = new HSBColor(newColor);
 		// Hue spans 0 to 264 degrees, e.g. energy 5 with min 0 and max 10 gives 132/360 ≈ 0.367.
 		// Equal min and max divide by zero.
-		float newHue = ( ((float)(energy - energyMin) / ( (float)energyMax - (float)energyMin) ) * 264.0F) / 360.0f;
+		float newHue = ( ((float)(energy - energyMin) / (energyMax - energyMin) ) * 264.0F) / 360.0f;
 		result.h = newHue;
 		return result.ToColor();
 	}
