@@ -556,7 +556,7 @@ public class StartMenuGuiManager : MonoBehaviour
 		GUI.skin = AboutMenuSkin;
 		aboutScrollPosition = GUILayout.BeginScrollView(aboutScrollPosition);
 		
-		GUILayout.Label("Version 1.5");
+		GUILayout.Label("Version " + GameConfig.version);
 		GUILayout.Label("");
 		
 		GUI.skin = AboutMenuSkinNegrita;
